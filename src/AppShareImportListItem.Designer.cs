@@ -120,6 +120,7 @@ namespace AppShareImportListItem
             this.cboxUnidad.Name = "cboxUnidad";
             this.cboxUnidad.Size = new System.Drawing.Size(114, 21);
             this.cboxUnidad.TabIndex = 105;
+            this.cboxUnidad.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.cboxUnidad_KeyPress);
             // 
             // lblTituloUnidad
             // 
@@ -163,6 +164,8 @@ namespace AppShareImportListItem
             this.cbListOrigen.Name = "cbListOrigen";
             this.cbListOrigen.Size = new System.Drawing.Size(442, 21);
             this.cbListOrigen.TabIndex = 97;
+            this.cbListOrigen.KeyDown += new System.Windows.Forms.KeyEventHandler(this.cbListOrigen_KeyDown);
+            this.cbListOrigen.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.cbListOrigen_KeyPress);
             // 
             // lblListOrigen
             // 

@@ -107,6 +107,113 @@ namespace AppShareImportListItem
             grpBoxDescargar.Visible = false;
 
         }
+        private void btnConectSiteSearch_Click(object sender, EventArgs e)
+        {
+            grpBoxCargandoOrigen.Visible = true;
+            StartProgress();
+            contextConect = GetContextOrigen();
+            if (contextConect == null)
+            {
+                lblSiteSearchError.Visible = true;
+            }
+            else
+            {
+                ListCollection listas = contextConect.Web.Lists;
+                contextConect.Load(listas);
+                contextConect.ExecuteQuery();
+                List<AtributosList> atributosListas = new List<AtributosList>();
+                foreach (Microsoft.SharePoint.Client.List lista in listas)
+                {
+                    atributosListas.Add(new AtributosList() { Title = lista.Title, Value = lista.Id.ToString() });
+                }
+                cbListOrigen.DataSource = atributosListas;
+                cbListOrigen.DisplayMember = "Title";
+                cbListOrigen.ValueMember = "Value";
+                BloquearComponentesLogueo();
+                DesbloquearOpcionesDescarga();
+                btnExpotarPlantillaList.Enabled = true;
+                btnImportarPlantillaList.Enabled = true;
+                lblSiteSearchError.Text = "";
+                lblSiteSearchError.Visible = false;
+            }
+            grpBoxCargandoOrigen.Visible = false;
+            CloseProgress();
+        }
+        private void btnExpotarPlantillaList_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                SiteSearchConnect();
+                if (conexionSitio == 1)
+                {
+                    grpBoxDescargar.Visible = true;
+                    lblInfoDescarga.Text = "Exportando la plantilla de la lista " + cbListOrigen.Text;
+                    BloquearOpcionesDescarga();
+                    StartProgress();
+                    Microsoft.SharePoint.Client.List list = contextConect.Web.Lists.GetById(new Guid(cbListOrigen.SelectedValue.ToString()));
+                    FieldCollection fields = list.Fields;
+                    ListItemCollection items = list.GetItems(new CamlQuery());
+                    contextConect.Load(list);
+                    contextConect.Load(fields);
+                    contextConect.Load(items);
+                    contextConect.ExecuteQuery();
+                    DescargarInformacion(DevolverListInformation(items, fields, list), txturlSiteSearch.Text.Trim());
+                }
+            }
+            catch (Exception ex)
+            {
+                lblRutaErrores.Text = rutaErrores;
+                MostrarBotonError();
+                DesbloquearBotonesLogueo();
+                lblErrorApp.Visible = true;
+                lblErrorApp.ForeColor = Color.Red;
+                lblErrorApp.Text = "No se pudo exportar la plantilla de la lista: " + ex.Message;
+                ReportarErrores("No se pudo exportar la plantilla de la lista: " + ex.Message, "Error al exportar plantilla");
+            }
+            if (conexionSitio == 1)
+            {
+                DesbloquearOpcionesDescarga();
+            }
+            grpBoxDescargar.Visible = false;
+            CloseProgress();
+        }
+        private void btnImportarPlantillaList_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                SiteSearchConnect();
+                if (conexionSitio == 1)
+                {
+                    grpBoxDescargar.Visible = true;
+                    lblInfoDescarga.Text = "Importando la información a la lista " + cbListOrigen.Text;
+                    lblErrorApp.Visible = true;
+                    BloquearOpcionesDescarga();
+                    StartProgress();
+                    ImportarInformacion();
+                    if (lblErrorApp.ForeColor != Color.Red)
+                    {
+                        lblErrorApp.ForeColor = Color.Green;
+                        lblErrorApp.Text = "La información se importó correctamente a la lista " + cbListOrigen.Text;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                lblRutaErrores.Text = rutaErrores;
+                MostrarBotonError();
+                DesbloquearBotonesLogueo();
+                lblErrorApp.Visible = true;
+                lblErrorApp.ForeColor = Color.Red;
+                lblErrorApp.Text = "No se pudo importar la información a la lista: " + ex.Message;
+                ReportarErrores("No se pudo importar la información a la lista: " + ex.Message, "Error al importar lista a SharePoint");
+            }
+            if (conexionSitio == 1)
+            {
+                DesbloquearOpcionesDescarga();
+            }
+            grpBoxDescargar.Visible = false;
+            CloseProgress();
+        }
         private void cbListOrigen_KeyDown(object sender, KeyEventArgs e)
         {
             e.SuppressKeyPress = true; //Suprime que se emita un alerta sonora.
