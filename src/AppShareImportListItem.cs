@@ -250,14 +250,7 @@ namespace AppShareImportListItem
 
         private void lblRutaErrores_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            // A selected drive root such as "D:\" gives "D:\logsSharePointListItemFile".
-            if (cboxUnidad.SelectedValue.ToString() != string.Empty)
-            {
-                lblRutaErrores.Text = cboxUnidad.SelectedValue.ToString() + "logsSharePointListItemFile";
-            }
-            else {
-                lblRutaErrores.Text = path;
-            }
+            lblRutaErrores.Text = path;
             System.Diagnostics.Process.Start("explorer.exe", lblRutaErrores.Text);
         }
         public DataTable DevolverListInformation(ListItemCollection collListItem, FieldCollection fields, Microsoft.SharePoint.Client.List list)
@@ -485,9 +478,7 @@ namespace AppShareImportListItem
                                 validationList.Formula.ExcelFormula = string.Format("={0}!A$2:A${1}", (tf.TitleLista), titulosValores.Length + 2);
                                 validationList.ShowErrorMessage = true;
                                 validationList.Error = "Select Values";
-                                // The blank-cell rule follows the field's Required flag as
-                                // written.
-                                validationList.AllowBlank = Convert.ToBoolean(tf.Requerid);
+                                validationList.AllowBlank = !tf.Requerid;
 
                             }
                             else
@@ -503,7 +494,7 @@ namespace AppShareImportListItem
                                 validationList.Formula.ExcelFormula = string.Format("={0}!A$2:A${1}", tf.TitleLista, titulosValores.Length + 2);
                                 validationList.ShowErrorMessage = true;
                                 validationList.Error = "Select Values";
-                                validationList.AllowBlank = Convert.ToBoolean(tf.Requerid);
+                                validationList.AllowBlank = !tf.Requerid;
 
 
                             }
@@ -700,9 +691,6 @@ namespace AppShareImportListItem
                 string[] type = new string[1];
                 List<string> modificacion = new List<string>();
                 string CaracterSeparado = "µ";
-                // Each row string still ends with "µ", so one more character is trimmed here; the
-                // per-row strings get the same trim below before being split on "µ".
-                typeField = typeField.Remove(typeField.Length - 1);
                 type = typeField.Split(new string[] { CaracterSeparado }, StringSplitOptions.None);
                 foreach (var item in nombreColumna)
                 {
@@ -1381,21 +1369,21 @@ namespace AppShareImportListItem
                 {
                     // When the title is not found, or the name is empty, this falls back to the
                     // first site admin. It throws if there is none.
-                    return results.First().Id + "#;" + results.First().Title.ToString();
+                    return results.First().Id + ";#" + results.First().Title.ToString();
                 }
                 else
                 {
                     siteUsers = web.SiteUsers.Where(user => user.IsSiteAdmin == true);
                     results = clCtxt.LoadQuery(siteUsers);
                     clCtxt.ExecuteQuery();
-                    return results.First().Id + "#;" + results.First().Title.ToString();
+                    return results.First().Id + ";#" + results.First().Title.ToString();
                 }
             }
             else {
                 var siteUsers = web.SiteUsers.Where(user => user.IsSiteAdmin == true);
                 var results = clCtxt.LoadQuery(siteUsers);
                 clCtxt.ExecuteQuery();
-                return results.First().Id + "#;" + results.First().Title.ToString();
+                return results.First().Id + ";#" + results.First().Title.ToString();
             }
            
         }

@@ -138,6 +138,56 @@ namespace AppShareImportListItem.Tests
         }
 
         [Fact]
+        public void Export_DropdownRefusesBlanksOnlyForRequiredFields()
+        {
+            using (ExcelPackage libro = Exportar())
+            {
+                var validaciones = libro.Workbook.Worksheets["Proyectos"].DataValidations.ToDictionary(v => v.Address.Address);
+                Assert.False(validaciones["F4"].AllowBlank);
+                Assert.True(validaciones["I4"].AllowBlank);
+            }
+        }
+
+        [Fact]
+        public void Import_AddsTheGoodRowsAndSkipsTheBadOne()
+        {
+            using (ExcelPackage libro = Exportar())
+            {
+                ExcelWorksheet hoja = libro.Workbook.Worksheets["Proyectos"];
+                var columnas = Enumerable.Range(1, hoja.Dimension.End.Column).ToDictionary(c => hoja.Cells[2, c].Text);
+                var filas = new[]
+                {
+                    new Dictionary<string, string> { { "Title", "Migración" }, { "Estado", "Pendiente" }, { "Etiquetas", "Web; Datos" }, { "Presupuesto", "2500" }, { "Ciudad", "Lima" }, { "Sedes", "Madrid; Bogotá" }, { "Responsable", "Ana Pérez" }, { "FechaEntrega", "15/03/2025 10:30:00 a. m." } },
+                    new Dictionary<string, string> { { "Title", "Roto" }, { "Estado", "Pendiente" }, { "Presupuesto", "mucho" } },
+                    new Dictionary<string, string> { { "Title", "Intranet" }, { "Estado", "Terminado" }, { "Ciudad", "Madrid" }, { "Responsable", "Luis Gómez" }, { "FechaEntrega", "01/04/2025 3:05:00 p. m." } },
+                };
+                for (int n = 0; n < filas.Length; n++)
+                {
+                    foreach (var valor in filas[n])
+                    {
+                        hoja.Cells[4 + n, columnas[valor.Key]].Value = valor.Value;
+                    }
+                }
+                libro.Save();
+            }
+
+            Control<Button>("btnImportarPlantillaList").PerformClick();
+
+            XElement[] items = Items("Proyectos");
+            Assert.Equal(new[] { "Portal interno", "Migración", "Intranet" }, items.Select(i => (string)i.Attribute("Title")));
+            Assert.Equal(new[] { "1", "2", "3" }, items.Select(i => (string)i.Attribute("ID")));
+            Assert.Equal("3;#Lima", (string)items[1].Attribute("Ciudad"));
+            Assert.Equal("1;#Madrid;#2;#Bogotá", (string)items[1].Attribute("Sedes"));
+            Assert.Equal("Web; Datos", (string)items[1].Attribute("Etiquetas"));
+            Assert.Equal("7;#Ana Pérez", (string)items[1].Attribute("Responsable"));
+            Assert.Equal("2025-03-15T10:30:00Z", (string)items[1].Attribute("FechaEntrega"));
+            Assert.Equal("2025-04-01T15:05:00Z", (string)items[2].Attribute("FechaEntrega"));
+            Assert.Equal("9;#Luis Gómez", (string)items[2].Attribute("Responsable"));
+            Assert.Equal("La información se importó correctamente a la lista Proyectos", Control<TextBox>("lblErrorApp").Text);
+            Assert.Equal("true", (string)XDocument.Load(sitio).Descendants("Field").First(f => (string)f.Attribute("Name") == "Created").Attribute("ReadOnly"));
+        }
+
+        [Fact]
         public void Import_WithoutWorkbookSaysTheFileDoesNotExist()
         {
             File.Delete(ElegirLista("Ciudades"));
@@ -146,6 +196,53 @@ namespace AppShareImportListItem.Tests
 
             Assert.Equal("El archivo no existe", Control<TextBox>("lblErrorApp").Text);
             Assert.Equal(3, Items("Ciudades").Length);
+        }
+
+        [Fact]
+        public void UserValue_IsIdAndTitleOfTheUserOrOfTheFirstSiteAdmin()
+        {
+            Conectar(Url, @"DOMINIO\ana");
+            var contexto = form.contextConect;
+
+            Assert.Equal("7;#Ana Pérez", form.GetUserListSite(contexto.Web, contexto, "Ana Pérez"));
+            Assert.Equal("1;#Administrador", form.GetUserListSite(contexto.Web, contexto, "Nadie"));
+            Assert.Equal("1;#Administrador", form.GetUserListSite(contexto.Web, contexto, string.Empty));
+        }
+
+        [Fact]
+        public void Links_HandTheirFoldersToExplorer()
+        {
+            string carpeta = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            string registro = Path.Combine(carpeta, "abiertas.txt");
+            string explorer = Path.Combine(carpeta, "explorer.exe");
+            File.WriteAllText(explorer, "#!/bin/sh\necho \"$1\" >> \"" + registro + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + explorer).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", carpeta + ":" + path);
+            try
+            {
+                LinkLabel archivos = Control<LinkLabel>("lblRutaArchivos");
+                archivos.Text = "/" + Formulario.rootFolder;
+                Assert.Equal(archivos.Text, Abrir(archivos, registro, 1));
+                // Mono splits the argument string as a shell does, so a Windows path loses its
+                // backslashes on the way to explorer.exe.
+                Assert.Equal(Formulario.path.Replace(@"\", ""), Abrir(Control<LinkLabel>("lblRutaErrores"), registro, 2));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Directory.Delete(carpeta, true);
+            }
+        }
+
+        private static string Abrir(LinkLabel enlace, string registro, int abiertas)
+        {
+            typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(enlace, new object[] { new LinkLabelLinkClickedEventArgs(enlace.Links[0]) });
+            for (int espera = 0; espera < 100 && (!File.Exists(registro) || File.ReadAllLines(registro).Length < abiertas); espera++)
+            {
+                Thread.Sleep(100);
+            }
+            return File.ReadAllLines(registro).Last();
         }
     }
 }
