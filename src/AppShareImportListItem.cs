@@ -687,6 +687,8 @@ namespace AppShareImportListItem
                 Microsoft.SharePoint.Client.List dstList = context.Web.Lists.GetById(
                            new Guid(opcionSeleccionadaLista.Trim())
                         );
+                context.Load(dstList.Fields);
+                context.ExecuteQuery();
                 string[] requeridos = new string[1];
                 string[] type = new string[1];
                 List<string> modificacion = new List<string>();
@@ -742,14 +744,14 @@ namespace AppShareImportListItem
                                         fechaDatos = GetTypeDate(fechaDatos);
                                         // After the upper-casing and the "A M"/"P M" cleanup, the
                                         // text must match "dd/MM/yyyy h:mm:ss tt" exactly, or
-                                        // ParseExact throws and the row is skipped by the catch.
-                                        fechaDatos = DateTime.ParseExact(fechaDatos, "dd/MM/yyyy h:mm:ss tt", CultureInfo.InvariantCulture).ToString("yyyy-MM-ddTHH:mm:ssZ");
+                                        // ParseExact throws and the catch skips and reports the row.
+                                        fechaDatos = DateTime.ParseExact(fechaDatos, "dd/MM/yyyy h:mm:ss tt", CultureInfo.InvariantCulture).ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ");
                                      }
                                     else
                                     {
                                         // An empty date cell is filled with the current time, not
                                         // left blank.
-                                        fechaDatos = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssZ");
+                                        fechaDatos = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ");
                                     }
                                     oNewItem[meses] = fechaDatos;
                                }
@@ -771,8 +773,11 @@ namespace AppShareImportListItem
                         oNewItem.Update();
                         context.ExecuteQuery();
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        lblErrorApp.ForeColor = Color.Red;
+                        ReportarErrores("No se pudo importar la fila " + (n + 4) + ": " + ex.Message, "Error al importar lista a SharePoint");
+                        lblErrorApp.Text = "No se pudo importar la fila " + (n + 4) + " a la lista";
                     }
                     requeridos = null;
                 }
@@ -923,9 +928,7 @@ namespace AppShareImportListItem
                 string password = txtPasswordSiteSearch.Text.Trim();
                 var creentials = new NetworkCredential(username, password, domain);
 
-                // The context is disposed when the using block ends, even though it is also the
-                // one returned.
-                using (ClientContext clientContext = new ClientContext(url))
+                ClientContext clientContext = new ClientContext(url);
                 {
                     clientContext.AuthenticationMode = ClientAuthenticationMode.Default;
                     clientContext.Credentials = creentials;

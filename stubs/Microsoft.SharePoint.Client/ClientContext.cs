@@ -36,6 +36,7 @@ namespace Microsoft.SharePoint.Client
         private readonly List<Action> pendientes = new List<Action>();
         private XDocument sitio;
         private Web web;
+        private bool desechado;
 
         public ClientContext(string webFullUrl)
         {
@@ -51,9 +52,15 @@ namespace Microsoft.SharePoint.Client
             get { return web ?? (web = new Web(this, Sitio())); }
         }
 
-        // The whole site is read from its file, so there is nothing left for Load to fetch.
+        // The whole site is read from its file; only a field collection waits for the next
+        // ExecuteQuery, as SharePoint's collections do, before it can be enumerated.
         public void Load<T>(T clientObject, params Expression<Func<T, object>>[] retrievals)
         {
+            FieldCollection campos = clientObject as FieldCollection;
+            if (campos != null)
+            {
+                Pendiente(() => campos.Cargada = true);
+            }
         }
 
         public IEnumerable<T> LoadQuery<T>(IQueryable<T> clientObjects)
@@ -63,6 +70,10 @@ namespace Microsoft.SharePoint.Client
 
         public void ExecuteQuery()
         {
+            if (desechado)
+            {
+                throw new ObjectDisposedException(GetType().Name);
+            }
             string servicio = url.AbsoluteUri.TrimEnd('/') + "/_vti_bin/client.svc/ProcessQuery";
             ExecutingWebRequest?.Invoke(this, new WebRequestEventArgs { WebRequestExecutor = new WebRequestExecutor { WebRequest = WebRequest.CreateHttp(servicio) } });
             Sitio();
@@ -84,9 +95,9 @@ namespace Microsoft.SharePoint.Client
             }
         }
 
-        // Unlike the real client, the context stays usable after Dispose.
         public void Dispose()
         {
+            desechado = true;
         }
 
         internal void Pendiente(Action accion)

@@ -33,7 +33,18 @@ namespace Microsoft.SharePoint.Client
             this.campos = campos;
         }
 
-        public IEnumerator<Field> GetEnumerator() { return campos.GetEnumerator(); }
+        internal bool Cargada { get; set; }
+        internal IList<Field> Campos { get { return campos; } }
+
+        public IEnumerator<Field> GetEnumerator()
+        {
+            if (!Cargada)
+            {
+                throw new InvalidOperationException("The field collection has not been loaded: call Load and ExecuteQuery first.");
+            }
+            return campos.GetEnumerator();
+        }
+
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 

@@ -34,7 +34,8 @@ namespace Microsoft.SharePoint.Client
 
         public List GetById(Guid id)
         {
-            return listas.FirstOrDefault(l => l.Id == id) ?? throw new ArgumentException("List does not exist.");
+            List lista = listas.FirstOrDefault(l => l.Id == id) ?? throw new ArgumentException("List does not exist.");
+            return lista.Copia();
         }
 
         public IEnumerator<List> GetEnumerator() { return listas.GetEnumerator(); }
@@ -53,6 +54,12 @@ namespace Microsoft.SharePoint.Client
             this.elemento = elemento;
             this.web = web;
             Fields = new FieldCollection(elemento.Elements("Field").Select(f => Field.Crear(context, f)).ToList());
+        }
+
+        // GetById hands out a new List each time, whose fields are not loaded yet.
+        internal List Copia()
+        {
+            return new List(context, elemento, web);
         }
 
         public Guid Id { get { return new Guid((string)elemento.Attribute("Id")); } }
@@ -89,7 +96,7 @@ namespace Microsoft.SharePoint.Client
         {
             foreach (var valor in valores)
             {
-                Field campo = Fields.FirstOrDefault(f => f.InternalName == valor.Key) ?? throw new ArgumentException("Column '" + valor.Key + "' does not exist.");
+                Field campo = Fields.Campos.FirstOrDefault(f => f.InternalName == valor.Key) ?? throw new ArgumentException("Column '" + valor.Key + "' does not exist.");
                 Validar(campo, Convert.ToString(valor.Value, CultureInfo.InvariantCulture));
             }
             if (item == null)

@@ -149,7 +149,7 @@ namespace AppShareImportListItem.Tests
         }
 
         [Fact]
-        public void Import_AddsTheGoodRowsAndSkipsTheBadOne()
+        public void Import_AddsTheGoodRowsAndReportsTheBadOne()
         {
             using (ExcelPackage libro = Exportar())
             {
@@ -171,7 +171,18 @@ namespace AppShareImportListItem.Tests
                 libro.Save();
             }
 
-            Control<Button>("btnImportarPlantillaList").PerformClick();
+            // Dates are written in local time; Bogotá is UTC-5 all year.
+            Environment.SetEnvironmentVariable("TZ", "America/Bogota");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                Control<Button>("btnImportarPlantillaList").PerformClick();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", null);
+                TimeZoneInfo.ClearCachedData();
+            }
 
             XElement[] items = Items("Proyectos");
             Assert.Equal(new[] { "Portal interno", "Migración", "Intranet" }, items.Select(i => (string)i.Attribute("Title")));
@@ -180,10 +191,11 @@ namespace AppShareImportListItem.Tests
             Assert.Equal("1;#Madrid;#2;#Bogotá", (string)items[1].Attribute("Sedes"));
             Assert.Equal("Web; Datos", (string)items[1].Attribute("Etiquetas"));
             Assert.Equal("7;#Ana Pérez", (string)items[1].Attribute("Responsable"));
-            Assert.Equal("2025-03-15T10:30:00Z", (string)items[1].Attribute("FechaEntrega"));
-            Assert.Equal("2025-04-01T15:05:00Z", (string)items[2].Attribute("FechaEntrega"));
+            Assert.Equal("2025-03-15T15:30:00Z", (string)items[1].Attribute("FechaEntrega"));
+            Assert.Equal("2025-04-01T20:05:00Z", (string)items[2].Attribute("FechaEntrega"));
             Assert.Equal("9;#Luis Gómez", (string)items[2].Attribute("Responsable"));
-            Assert.Equal("La información se importó correctamente a la lista Proyectos", Control<TextBox>("lblErrorApp").Text);
+            Assert.Equal("No se pudo importar la fila 5 a la lista", Control<TextBox>("lblErrorApp").Text);
+            Assert.Contains("No se pudo importar la fila 5: Invalid Number value", File.ReadAllText(Formulario.path + @"\log" + DateTime.Now.Day + DateTime.Now.Month + DateTime.Now.Year + ".txt"));
             Assert.Equal("true", (string)XDocument.Load(sitio).Descendants("Field").First(f => (string)f.Attribute("Name") == "Created").Attribute("ReadOnly"));
         }
 
