@@ -668,6 +668,7 @@ namespace AppShareImportListItem
                 dtField = rowsString.Split(new string[] { "site||" }, StringSplitOptions.None);
                 InsetarDatos(nombreColumna, dtField, typeField);
             }
+            excel.Dispose();
             }
             else
             {
@@ -1029,7 +1030,7 @@ namespace AppShareImportListItem
         {
             string username = txtUserSiteSearch.Text.Trim().Split(new string[] { @"\" }, StringSplitOptions.None)[1];
             string domain = txtUserSiteSearch.Text.Trim().Split(new string[] { @"\" }, StringSplitOptions.None)[0];
-            string password = txtPasswordSiteSearch.Text.Trim().Split(new string[] { @"\" }, StringSplitOptions.None)[0];
+            string password = txtPasswordSiteSearch.Text.Trim();
 
             NetworkCredential creentials = new NetworkCredential(username, password, domain);
             return creentials;
