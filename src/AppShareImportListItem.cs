@@ -638,6 +638,11 @@ namespace AppShareImportListItem
                        string columnName = dataInfo.Cells[2, x].Value != null ? dataInfo.Cells[2, x].Value.ToString() : string.Empty;
                        string columnValues = string.Empty;
                        columnValues = dataInfo.Cells[i, x].Value != null ? dataInfo.Cells[i, x].Value.ToString() : string.Empty;
+                        // Excel stores a date typed in a cell as a number.
+                        if (columnType == "DateTime" && dataInfo.Cells[i, x].Value is double)
+                        {
+                            columnValues = dataInfo.Cells[i, x].GetValue<DateTime>().ToString("dd/MM/yyyy h:mm:ss tt", CultureInfo.InvariantCulture);
+                        }
                         if (columnType == "Lookup")
                         {
                             columnValues = BuscarLookup(columnValues, excelWorkbook, columnName, "Lookup");
@@ -978,7 +983,7 @@ namespace AppShareImportListItem
                 string password = txtPasswordSiteSearch.Text.Trim();
                 var creentials = new NetworkCredential(username, password, domain);
 
-                using (ClientContext clientContext = new ClientContext(url))
+                ClientContext clientContext = new ClientContext(url);
                 {
                     clientContext.AuthenticationMode = ClientAuthenticationMode.Default;
                     clientContext.Credentials = creentials;

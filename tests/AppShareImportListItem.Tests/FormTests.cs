@@ -159,7 +159,7 @@ namespace AppShareImportListItem.Tests
                 {
                     new Dictionary<string, string> { { "Title", "Migración" }, { "Estado", "Pendiente" }, { "Etiquetas", "Web; Datos" }, { "Presupuesto", "2500" }, { "Ciudad", "Lima" }, { "Sedes", "Madrid; Bogotá" }, { "Responsable", "Ana Pérez" }, { "FechaEntrega", "15/03/2025 10:30:00 a. m." } },
                     new Dictionary<string, string> { { "Title", "Roto" }, { "Estado", "Pendiente" }, { "Presupuesto", "mucho" } },
-                    new Dictionary<string, string> { { "Title", "Intranet" }, { "Estado", "Terminado" }, { "Ciudad", "Madrid" }, { "Responsable", "Luis Gómez" }, { "FechaEntrega", "01/04/2025 3:05:00 p. m." } },
+                    new Dictionary<string, string> { { "Title", "Intranet" }, { "Estado", "Terminado" }, { "Ciudad", "Madrid" }, { "Responsable", "Luis Gómez" } },
                 };
                 for (int n = 0; n < filas.Length; n++)
                 {
@@ -168,6 +168,8 @@ namespace AppShareImportListItem.Tests
                         hoja.Cells[4 + n, columnas[valor.Key]].Value = valor.Value;
                     }
                 }
+                // A date typed in Excel is stored as a number.
+                hoja.Cells[6, columnas["FechaEntrega"]].Value = new DateTime(2025, 4, 1, 15, 5, 0).ToOADate();
                 libro.Save();
             }
 
