@@ -34,6 +34,7 @@ namespace Microsoft.SharePoint.Client
         private readonly Uri url;
         private readonly string archivo = Environment.GetEnvironmentVariable("SHAREPOINT_SITE_FILE");
         private readonly List<Action> pendientes = new List<Action>();
+        private readonly List<FieldCollection> porCargar = new List<FieldCollection>();
         private XDocument sitio;
         private Web web;
         private bool desechado;
@@ -59,7 +60,7 @@ namespace Microsoft.SharePoint.Client
             FieldCollection campos = clientObject as FieldCollection;
             if (campos != null)
             {
-                Pendiente(() => campos.Cargada = true);
+                porCargar.Add(campos);
             }
         }
 
@@ -77,6 +78,8 @@ namespace Microsoft.SharePoint.Client
             string servicio = url.AbsoluteUri.TrimEnd('/') + "/_vti_bin/client.svc/ProcessQuery";
             ExecutingWebRequest?.Invoke(this, new WebRequestEventArgs { WebRequestExecutor = new WebRequestExecutor { WebRequest = WebRequest.CreateHttp(servicio) } });
             Sitio();
+            porCargar.ForEach(campos => campos.Cargada = true);
+            porCargar.Clear();
             Action[] lote = pendientes.ToArray();
             pendientes.Clear();
             try
