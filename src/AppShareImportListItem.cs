@@ -260,8 +260,8 @@ namespace AppShareImportListItem
             string watchtime = string.Empty;
             string camposNoExportar = string.Empty;
             List<string> camposCalculados = new List<string>();
-            string[] colum = null;
-            string[] RelativeColumnoColum = null;
+            string[] columnas = null;
+            string[] nombresInternos = null;
             type_ListItems = null;
             string internalName = string.Empty;
             // Keeps only entries whose ValuesList is exactly "µ", which in practice clears every
@@ -292,7 +292,7 @@ namespace AppShareImportListItem
                 foreach (Field field in fields)
                 {
                     if (!field.Hidden) {
-                        if (!DetetarCamposNoRequeridos(field.InternalName)) {
+                        if (!DetectarCamposNoRequeridos(field.InternalName)) {
                             string fieldTitle = field.Title;
                             bool repetidos = ConsultarRepetidosField(camposRepetidos, fieldTitle);
                             if (!repetidos)
@@ -343,16 +343,16 @@ namespace AppShareImportListItem
             // splitting; if no field passed the filters these strings are empty and Remove throws.
             typeColumnsListItem = typeColumnsListItem.Remove(typeColumnsListItem.Length - 1, 1);
             valuesColumnsListItem = valuesColumnsListItem.Remove(valuesColumnsListItem.Length - 1, 1);
-            string meses = dispName.Remove(dispName.Length - 1, 1);
-            colum = meses.Split(new string[] { "µ" }, StringSplitOptions.None);
-            RelativeColumnoColum = valuesColumnsListItem.Split(new string[] { "µ" }, StringSplitOptions.None);
+            string titulos = dispName.Remove(dispName.Length - 1, 1);
+            columnas = titulos.Split(new string[] { "µ" }, StringSplitOptions.None);
+            nombresInternos = valuesColumnsListItem.Split(new string[] { "µ" }, StringSplitOptions.None);
             type_ListItems = typeColumnsListItem.Split(new string[] { "µ" }, StringSplitOptions.None);
             requerid_ListItems = requeridColumnsListItem.Split(new string[] { "µ" }, StringSplitOptions.None);
-            name_ListItems = meses.Split(new string[] { "µ" }, StringSplitOptions.None);
+            name_ListItems = titulos.Split(new string[] { "µ" }, StringSplitOptions.None);
             camposNoExportar = "";
             // camposCalculados is always empty here, so the table gets no data rows, only the
             // column headers and the internal-name row inserted at index 0.
-            dt = ConvertListToDataTable(colum, camposCalculados.ToArray(), RelativeColumnoColum);
+            dt = ConvertListToDataTable(columnas, camposCalculados.ToArray(), nombresInternos);
             VerificarCarpetaExistente(RutaContenedorExportacion);
             return dt;
 
@@ -388,8 +388,8 @@ namespace AppShareImportListItem
                 string pathString = RutaContenedorExportacion + @"\" + nombreLista + ".xlsm";
                 // Any Excel window that has this file open is closed so that the file can be
                 // deleted and written again.
-                Process[] pr6 = Process.GetProcesses();
-                foreach (Process pr in pr6)
+                Process[] procesos = Process.GetProcesses();
+                foreach (Process pr in procesos)
                 {
                     if (pr.ProcessName == "EXCEL" && pr.MainWindowTitle == nombreLista + ".xlsm - Excel")
                     {
@@ -599,7 +599,7 @@ namespace AppShareImportListItem
         public void ImportarInformacion()
         {
             string pathfile = ((cboxUnidad.Text + rootFolder) + "\\Excel\\" + cbListOrigen.Text + ".xlsm");
-            string[] dtField = new string[1];
+            string[] filas = new string[1];
             if (File.Exists(pathfile))
             { 
             ExcelPackage excel = new ExcelPackage(new FileInfo(pathfile));
@@ -670,8 +670,8 @@ namespace AppShareImportListItem
                 // Drops the trailing "µsite||" (6 characters) left after the last cell of the last
                 // row, so the split gives one entry per data row.
                 rowsString = rowsString.Remove(rowsString.Length - 6);
-                dtField = rowsString.Split(new string[] { "site||" }, StringSplitOptions.None);
-                InsetarDatos(nombreColumna, dtField, typeField);
+                filas = rowsString.Split(new string[] { "site||" }, StringSplitOptions.None);
+                InsertarDatos(nombreColumna, filas, typeField);
             }
             excel.Dispose();
             }
@@ -683,7 +683,7 @@ namespace AppShareImportListItem
                 Cursor.Current = Cursors.Default;
             }
         }
-        public string InsetarDatos( List<string> nombreColumna ,string [] valorItem ,string  typeField)
+        public string InsertarDatos( List<string> nombreColumna ,string [] valorItem ,string  typeField)
         {
             if (valorItem.Length != 0)
             {
@@ -695,7 +695,7 @@ namespace AppShareImportListItem
                         );
                 context.Load(dstList.Fields);
                 context.ExecuteQuery();
-                string[] requeridos = new string[1];
+                string[] valores = new string[1];
                 string[] type = new string[1];
                 List<string> modificacion = new List<string>();
                 string CaracterSeparado = "µ";
@@ -735,18 +735,18 @@ namespace AppShareImportListItem
                     {
                         // Removes the row's trailing "µ", so splitting gives exactly one value per
                         // column, in the same order as nombreColumna and type.
-                        string statusItem = valorItem[n].Remove(valorItem[n].Length - 1);
-                        requeridos = statusItem.Split(new string[] { CaracterSeparado }, StringSplitOptions.None);
+                        string fila = valorItem[n].Remove(valorItem[n].Length - 1);
+                        valores = fila.Split(new string[] { CaracterSeparado }, StringSplitOptions.None);
                         int m = 0;
                         ListItem oNewItem = dstList.AddItem(itemCreateInfo);
-                        foreach (var meses in nombreColumna)
+                        foreach (var columna in nombreColumna)
                         {
                                 if (type[m] == "DateTime")
                                 {
                                     string fechaDatos = string.Empty;
-                                    if (requeridos[m] != string.Empty)
+                                    if (valores[m] != string.Empty)
                                     {
-                                        fechaDatos = (requeridos[m].ToUpper().Replace(".", "")).Replace("A M", "AM").Replace("P M", "PM");
+                                        fechaDatos = (valores[m].ToUpper().Replace(".", "")).Replace("A M", "AM").Replace("P M", "PM");
                                         fechaDatos = GetTypeDate(fechaDatos);
                                         // After the upper-casing and the "A M"/"P M" cleanup, the
                                         // text must match "dd/MM/yyyy h:mm:ss tt" exactly, or
@@ -759,20 +759,20 @@ namespace AppShareImportListItem
                                         // left blank.
                                         fechaDatos = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ");
                                     }
-                                    oNewItem[meses] = fechaDatos;
+                                    oNewItem[columna] = fechaDatos;
                                }
                                 else if (type[m] == "User")
                                 {
                                     // Author and Editor are skipped here and take the server's
                                     // defaults.
-                                    if (meses != "Author" && meses != "Editor")
+                                    if (columna != "Author" && columna != "Editor")
                                     {
-                                        oNewItem[meses] = GetUserListSite(webUser, context, requeridos[m].ToString());
+                                        oNewItem[columna] = GetUserListSite(webUser, context, valores[m].ToString());
                                     }
                         }
                                 else
                                 {
-                                    oNewItem[meses] = requeridos[m].ToString();
+                                    oNewItem[columna] = valores[m].ToString();
                                 }
                                 m++;   
                         }
@@ -785,22 +785,22 @@ namespace AppShareImportListItem
                         ReportarErrores("No se pudo importar la fila " + (n + 4) + ": " + ex.Message, "Error al importar lista a SharePoint");
                         lblErrorApp.Text = "No se pudo importar la fila " + (n + 4) + " a la lista";
                     }
-                    requeridos = null;
+                    valores = null;
                 }
-                foreach (var meses in nombreColumna)
+                foreach (var columna in nombreColumna)
                 {
-                    if (meses == "Author" || meses == "Editor" || meses == "Modified" || meses == "Created")
+                    if (columna == "Author" || columna == "Editor" || columna == "Modified" || columna == "Created")
                     {
-                        Field field = dstList.Fields.Where(x => x.InternalName == meses).First();
+                        Field field = dstList.Fields.Where(x => x.InternalName == columna).First();
                         field.ReadOnlyField = true;
                         field.Update();
                         context.Load(field);
                         context.ExecuteQuery();
                     }
                 }
-                foreach (var meses in modificacion)
+                foreach (var columna in modificacion)
                 {
-                        Field field = dstList.Fields.Where(x => x.InternalName == meses).First();
+                        Field field = dstList.Fields.Where(x => x.InternalName == columna).First();
                         field.ReadOnlyField = true;
                         field.Update();
                         context.Load(field);
@@ -851,7 +851,7 @@ namespace AppShareImportListItem
                 // appends a new choice.
                 string[] rowValues = keySearch.Split(new string[] { "; " }, StringSplitOptions.None);
                 int rownum = 0;
-                string punto = ";";
+                string prefijo = ";";
                 for (int i = 0; i < rowValues.Count(); i++)
                 {
                     for (int row = 3; row <= ws.Dimension.End.Row; row++)
@@ -864,15 +864,15 @@ namespace AppShareImportListItem
                             rowsString = ws.Cells[row, 2].Value != null ? ws.Cells[row, 2].Value.ToString() : string.Empty;
                             if (rownum > 0)
                             {
-                                punto = idItemLu + ";#";
+                                prefijo = idItemLu + ";#";
                             }
                             else
                             {
-                                punto = "";
+                                prefijo = "";
                             }
                             // Each match after the first is appended as ";#" plus "id;#title". For
                             // example, two matches give "3;#A;#5;#B".
-                            idItemLu = punto + rowsString + ";#" + rowValues[i];
+                            idItemLu = prefijo + rowsString + ";#" + rowValues[i];
                             rownum++;
                         }
                     }
@@ -881,7 +881,7 @@ namespace AppShareImportListItem
             }
             return idItemLu;
         }
-        public static void ReportarErrores(string mensageError, string tipoError)
+        public static void ReportarErrores(string mensajeError, string tipoError)
         {
             try
             {
@@ -896,13 +896,13 @@ namespace AppShareImportListItem
                     sw.Flush();
                     sw.WriteLine("Fecha :" + DateTime.Now.Day.ToString() + @"/" + DateTime.Now.Month.ToString() + @"/" + DateTime.Now.Year.ToString());
                     sw.WriteLine(tipoError);
-                    sw.WriteLine(mensageError);
+                    sw.WriteLine(mensajeError);
                     sw.WriteLine("------------------");
                     sw.Close();
                     rutaErrores = path + @"\log" + dat;
                 }
             }
-            catch (Exception errMail)
+            catch (Exception ex)
             {
                 string dat = DateTime.Now.Day.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString();
                 string mesesesFolders = string.Empty;
@@ -914,7 +914,7 @@ namespace AppShareImportListItem
                 {
                     sw.Flush();
                     sw.WriteLine("No se tienen  permisos a los archivos");
-                    sw.WriteLine(errMail.Message + "No se tienen  permisos a los archivos");
+                    sw.WriteLine(ex.Message + "No se tienen  permisos a los archivos");
                     sw.WriteLine("No se tienen  permisos a los archivos");
                     sw.Close();
                     rutaErrores = path + @"\log" + dat;
@@ -932,12 +932,12 @@ namespace AppShareImportListItem
                 string username = txtUserSiteSearch.Text.Trim().Split(new string[] { @"\" }, StringSplitOptions.None)[1];
                 string domain = txtUserSiteSearch.Text.Trim().Split(new string[] { @"\" }, StringSplitOptions.None)[0];
                 string password = txtPasswordSiteSearch.Text.Trim();
-                var creentials = new NetworkCredential(username, password, domain);
+                var credentials = new NetworkCredential(username, password, domain);
 
                 ClientContext clientContext = new ClientContext(url);
                 {
                     clientContext.AuthenticationMode = ClientAuthenticationMode.Default;
-                    clientContext.Credentials = creentials;
+                    clientContext.Credentials = credentials;
                     clientContext.ExecutingWebRequest += new EventHandler<WebRequestEventArgs>(clientContext_ExecutingWebRequest);
                     try
                     {
@@ -974,19 +974,19 @@ namespace AppShareImportListItem
             ClientContext context = null;
             try
             {
-                string[] urlSpit = txturlSiteSearch.Text.Trim().Split(new string[] { "/" }, StringSplitOptions.None);
-                // The "//" is added back between the scheme and the host; urlSpit[1] is the empty
+                string[] urlSplit = txturlSiteSearch.Text.Trim().Split(new string[] { "/" }, StringSplitOptions.None);
+                // The "//" is added back between the scheme and the host; urlSplit[1] is the empty
                 // text between the two slashes.
-                string url = urlSpit[0] + "//" + urlSpit[1] + urlSpit[2];
+                string url = urlSplit[0] + "//" + urlSplit[1] + urlSplit[2];
                 string username = txtUserSiteSearch.Text.Trim().Split(new string[] { @"\" }, StringSplitOptions.None)[1];
                 string domain = txtUserSiteSearch.Text.Trim().Split(new string[] { @"\" }, StringSplitOptions.None)[0];
                 string password = txtPasswordSiteSearch.Text.Trim();
-                var creentials = new NetworkCredential(username, password, domain);
+                var credentials = new NetworkCredential(username, password, domain);
 
                 ClientContext clientContext = new ClientContext(url);
                 {
                     clientContext.AuthenticationMode = ClientAuthenticationMode.Default;
-                    clientContext.Credentials = creentials;
+                    clientContext.Credentials = credentials;
                     clientContext.ExecutingWebRequest += new EventHandler<WebRequestEventArgs>(clientContext_ExecutingWebRequest);
                     try
                     {
@@ -1037,8 +1037,8 @@ namespace AppShareImportListItem
             string domain = txtUserSiteSearch.Text.Trim().Split(new string[] { @"\" }, StringSplitOptions.None)[0];
             string password = txtPasswordSiteSearch.Text.Trim();
 
-            NetworkCredential creentials = new NetworkCredential(username, password, domain);
-            return creentials;
+            NetworkCredential credentials = new NetworkCredential(username, password, domain);
+            return credentials;
         }
         private void StartProgress()
         {
@@ -1214,7 +1214,7 @@ namespace AppShareImportListItem
                 }
             }
         }
-        public bool DetetarCamposNoRequeridos(string nombreCampo)
+        public bool DetectarCamposNoRequeridos(string nombreCampo)
         {
             bool resultado = false;
             // Internal names listed here are system or display fields that never go into the
@@ -1316,21 +1316,21 @@ namespace AppShareImportListItem
             string valueList = string.Empty;
             ClientContext csite = GetContextOrigen();
 
-            CamlQuery qatual = new CamlQuery();
-            Microsoft.SharePoint.Client.List dstSiteTasks = (Microsoft.SharePoint.Client.List)csite.Web.Lists.GetById(new Guid(idLista.Trim()));
-            csite.Load(dstSiteTasks);
+            CamlQuery consulta = new CamlQuery();
+            Microsoft.SharePoint.Client.List lista = (Microsoft.SharePoint.Client.List)csite.Web.Lists.GetById(new Guid(idLista.Trim()));
+            csite.Load(lista);
             csite.ExecuteQuery();
-            qatual.ViewXml = "<View  Scope='RecursiveAll'><OrderBy><FieldRef Name='"+ System.Security.SecurityElement.Escape(idCampo) + "' Ascending='TRUE' /></OrderBy></View>";
-            ListItemCollection collectionVoteActual = dstSiteTasks.GetItems(qatual);
-            csite.Load(collectionVoteActual);
+            consulta.ViewXml = "<View  Scope='RecursiveAll'><OrderBy><FieldRef Name='"+ System.Security.SecurityElement.Escape(idCampo) + "' Ascending='TRUE' /></OrderBy></View>";
+            ListItemCollection items = lista.GetItems(consulta);
+            csite.Load(items);
             csite.ExecuteQuery();
-            if (collectionVoteActual.Count > 0){
-            foreach (Microsoft.SharePoint.Client.ListItem atual in collectionVoteActual)
+            if (items.Count > 0){
+            foreach (Microsoft.SharePoint.Client.ListItem item in items)
             {
                 // Prepending reverses the ascending CAML order. Titles and IDs are prepended
                 // together, so the pairs stay aligned.
-                atributosList = atual[idCampo] + "µ" + atributosList;
-                valueList = atual["ID"].ToString() + "µ" + valueList;
+                atributosList = item[idCampo] + "µ" + atributosList;
+                valueList = item["ID"].ToString() + "µ" + valueList;
             }
             }
             ///se quita el ultimo caracterSeparado
