@@ -306,13 +306,13 @@ namespace AppShareImportListItem
                                 if (field.FieldTypeKind.ToString() == "Lookup")
                                 {
                                     FieldLookup flookup = (FieldLookup)field;
-                                    string ValoresLookup = ConsultarLista((flookup.LookupList), (flookup.LookupField).ToString());
+                                    string ValoresLookup = ConsultarLista(flookup.LookupList, flookup.LookupField);
                                     camposLookup.Add(new AtributosListField() { TitleLista = field.InternalName, ValuesList = ValoresLookup, IndexList = IndexList, TypeField = field.FieldTypeKind.ToString(), Requerid = field.Required });
                                 }
                                 if (field.FieldTypeKind.ToString() == "LookupMulti")
                                 {
                                     FieldLookup flookup = (FieldLookup)field;
-                                    string ValoresLookup = ConsultarLista((flookup.LookupList), (flookup.LookupField).ToString());
+                                    string ValoresLookup = ConsultarLista(flookup.LookupList, flookup.LookupField);
                                     camposLookup.Add(new AtributosListField() { TitleLista = field.InternalName, ValuesList = ValoresLookup, IndexList = IndexList, TypeField = field.FieldTypeKind.ToString(), Requerid = field.Required });
                                 }
                                 if (field.FieldTypeKind.ToString() == "Choice")
@@ -455,14 +455,14 @@ namespace AppShareImportListItem
                                 // ConsultarLista returns "titles µµ ids", so index 0 holds the
                                 // display values and index 1 holds the matching item IDs in the
                                 // same order.
-                                string[] tablaValores = (tf.ValuesList).Split(new string[] { "µµ" }, StringSplitOptions.None);
-                                string[] titulosValores = (tablaValores[0]).Split(new string[] { "µ" }, StringSplitOptions.None);
-                                string[] idValores = (tablaValores[1]).Split(new string[] { "µ" }, StringSplitOptions.None);
+                                string[] tablaValores = tf.ValuesList.Split(new string[] { "µµ" }, StringSplitOptions.None);
+                                string[] titulosValores = tablaValores[0].Split(new string[] { "µ" }, StringSplitOptions.None);
+                                string[] idValores = tablaValores[1].Split(new string[] { "µ" }, StringSplitOptions.None);
                                 DataTable dtLookup = new DataTable();
-                                dtLookup = convertStringToDataTable(titulosValores, (tf.TitleLista));
+                                dtLookup = convertStringToDataTable(titulosValores, tf.TitleLista);
                                 DataTable dtId = new DataTable();
-                                dtId = convertStringToDataTable(idValores, (tf.TitleLista) + "ID");
-                                ExcelWorksheet wsLista = pck.Workbook.Worksheets.Add((tf.TitleLista));
+                                dtId = convertStringToDataTable(idValores, tf.TitleLista + "ID");
+                                ExcelWorksheet wsLista = pck.Workbook.Worksheets.Add(tf.TitleLista);
                                 wsLista.Cells["A1"].LoadFromDataTable(dtLookup, true);
                                 wsLista.Cells["A1:A" + titulosValores.Length].AutoFitColumns();
                                 wsLista.Cells["B1"].LoadFromDataTable(dtId, true);
@@ -475,7 +475,7 @@ namespace AppShareImportListItem
                                 // The lookup sheet has a header in row 1 and a blank row from
                                 // convertStringToDataTable in row 2, so values start at row 2 of
                                 // the range. For 5 values the range is A$2:A$7.
-                                validationList.Formula.ExcelFormula = string.Format("={0}!A$2:A${1}", (tf.TitleLista), titulosValores.Length + 2);
+                                validationList.Formula.ExcelFormula = string.Format("={0}!A$2:A${1}", tf.TitleLista, titulosValores.Length + 2);
                                 validationList.ShowErrorMessage = true;
                                 validationList.Error = "Select Values";
                                 validationList.AllowBlank = !tf.Requerid;
@@ -767,12 +767,12 @@ namespace AppShareImportListItem
                                     // defaults.
                                     if (columna != "Author" && columna != "Editor")
                                     {
-                                        oNewItem[columna] = GetUserListSite(webUser, context, valores[m].ToString());
+                                        oNewItem[columna] = GetUserListSite(webUser, context, valores[m]);
                                     }
                         }
                                 else
                                 {
-                                    oNewItem[columna] = valores[m].ToString();
+                                    oNewItem[columna] = valores[m];
                                 }
                                 m++;   
                         }
@@ -1317,7 +1317,7 @@ namespace AppShareImportListItem
             ClientContext csite = GetContextOrigen();
 
             CamlQuery consulta = new CamlQuery();
-            Microsoft.SharePoint.Client.List lista = (Microsoft.SharePoint.Client.List)csite.Web.Lists.GetById(new Guid(idLista.Trim()));
+            Microsoft.SharePoint.Client.List lista = csite.Web.Lists.GetById(new Guid(idLista.Trim()));
             csite.Load(lista);
             csite.ExecuteQuery();
             consulta.ViewXml = "<View  Scope='RecursiveAll'><OrderBy><FieldRef Name='"+ System.Security.SecurityElement.Escape(idCampo) + "' Ascending='TRUE' /></OrderBy></View>";
@@ -1348,7 +1348,7 @@ namespace AppShareImportListItem
             bool repetido = false;
             foreach (var x in nombresInternos)
             {
-                if (nombreCampo == x.ToString())
+                if (nombreCampo == x)
                 {
                     repetido = true;
                 }
@@ -1378,21 +1378,21 @@ namespace AppShareImportListItem
                 {
                     // When the title is not found, or the name is empty, this falls back to the
                     // first site admin. It throws if there is none.
-                    return results.First().Id + ";#" + results.First().Title.ToString();
+                    return results.First().Id + ";#" + results.First().Title;
                 }
                 else
                 {
                     siteUsers = web.SiteUsers.Where(user => user.IsSiteAdmin == true);
                     results = clCtxt.LoadQuery(siteUsers);
                     clCtxt.ExecuteQuery();
-                    return results.First().Id + ";#" + results.First().Title.ToString();
+                    return results.First().Id + ";#" + results.First().Title;
                 }
             }
             else {
                 var siteUsers = web.SiteUsers.Where(user => user.IsSiteAdmin == true);
                 var results = clCtxt.LoadQuery(siteUsers);
                 clCtxt.ExecuteQuery();
-                return results.First().Id + ";#" + results.First().Title.ToString();
+                return results.First().Id + ";#" + results.First().Title;
             }
            
         }
