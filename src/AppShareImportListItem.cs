@@ -255,21 +255,14 @@ namespace AppShareImportListItem
         }
         public DataTable DevolverListInformation(ListItemCollection collListItem, FieldCollection fields, Microsoft.SharePoint.Client.List list)
         {
-            DataTable dt = new DataTable();
             string dispName = string.Empty;
-            string watchtime = string.Empty;
-            string camposNoExportar = string.Empty;
             List<string> camposCalculados = new List<string>();
-            string[] columnas = null;
-            string[] nombresInternos = null;
             type_ListItems = null;
-            string internalName = string.Empty;
             // Keeps only entries whose ValuesList is exactly "µ", which in practice clears every
             // entry from an earlier export before this list's fields are collected.
             camposLookup.RemoveAll(x => x.ValuesList != "µ");
             int IndexList = 1;
             List<string> camposRepetidos = new List<string>();
-            type_ListItems = null;
             typeColumnsListItem = string.Empty;
             if (cboxUnidad.SelectedValue.ToString() != string.Empty)
             {
@@ -282,7 +275,6 @@ namespace AppShareImportListItem
             }
             VerificarCarpetaExistente(RutaContenedorExportacion);
       
-            dt.Clear();
             lblErrorApp.Visible = true;
             lblErrorApp.ForeColor = Color.Green;
             lblErrorApp.Text = "Espere un momento mientras se consulta la información";
@@ -299,7 +291,6 @@ namespace AppShareImportListItem
                             {
                                 camposRepetidos.Add(fieldTitle);
                                 dispName = dispName + fieldTitle + "µ";
-                                internalName = internalName + field.InternalName + "µ";
                                 valuesColumnsListItem = valuesColumnsListItem + field.InternalName + "µ";
                                 requeridColumnsListItem = requeridColumnsListItem + field.Required.ToString() + "µ";
                                 typeColumnsListItem = typeColumnsListItem + field.TypeAsString + "µ";
@@ -344,15 +335,14 @@ namespace AppShareImportListItem
             typeColumnsListItem = typeColumnsListItem.Remove(typeColumnsListItem.Length - 1, 1);
             valuesColumnsListItem = valuesColumnsListItem.Remove(valuesColumnsListItem.Length - 1, 1);
             string titulos = dispName.Remove(dispName.Length - 1, 1);
-            columnas = titulos.Split(new string[] { "µ" }, StringSplitOptions.None);
-            nombresInternos = valuesColumnsListItem.Split(new string[] { "µ" }, StringSplitOptions.None);
+            string[] columnas = titulos.Split(new string[] { "µ" }, StringSplitOptions.None);
+            string[] nombresInternos = valuesColumnsListItem.Split(new string[] { "µ" }, StringSplitOptions.None);
             type_ListItems = typeColumnsListItem.Split(new string[] { "µ" }, StringSplitOptions.None);
             requerid_ListItems = requeridColumnsListItem.Split(new string[] { "µ" }, StringSplitOptions.None);
             name_ListItems = titulos.Split(new string[] { "µ" }, StringSplitOptions.None);
-            camposNoExportar = "";
             // camposCalculados is always empty here, so the table gets no data rows, only the
             // column headers and the internal-name row inserted at index 0.
-            dt = ConvertListToDataTable(columnas, camposCalculados.ToArray(), nombresInternos);
+            DataTable dt = ConvertListToDataTable(columnas, camposCalculados.ToArray(), nombresInternos);
             VerificarCarpetaExistente(RutaContenedorExportacion);
             return dt;
 
@@ -458,10 +448,8 @@ namespace AppShareImportListItem
                                 string[] tablaValores = tf.ValuesList.Split(new string[] { "µµ" }, StringSplitOptions.None);
                                 string[] titulosValores = tablaValores[0].Split(new string[] { "µ" }, StringSplitOptions.None);
                                 string[] idValores = tablaValores[1].Split(new string[] { "µ" }, StringSplitOptions.None);
-                                DataTable dtLookup = new DataTable();
-                                dtLookup = convertStringToDataTable(titulosValores, tf.TitleLista);
-                                DataTable dtId = new DataTable();
-                                dtId = convertStringToDataTable(idValores, tf.TitleLista + "ID");
+                                DataTable dtLookup = convertStringToDataTable(titulosValores, tf.TitleLista);
+                                DataTable dtId = convertStringToDataTable(idValores, tf.TitleLista + "ID");
                                 ExcelWorksheet wsLista = pck.Workbook.Worksheets.Add(tf.TitleLista);
                                 wsLista.Cells["A1"].LoadFromDataTable(dtLookup, true);
                                 wsLista.Cells["A1:A" + titulosValores.Length].AutoFitColumns();
@@ -484,8 +472,7 @@ namespace AppShareImportListItem
                             else
                             {
                                 string[] titulosValores = tf.ValuesList.Split(new string[] { "µ" }, StringSplitOptions.None);
-                                DataTable dtLookup = new DataTable();
-                                dtLookup = convertStringToDataTable(titulosValores, tf.TitleLista);
+                                DataTable dtLookup = convertStringToDataTable(titulosValores, tf.TitleLista);
                                 ExcelWorksheet wsLista = pck.Workbook.Worksheets.Add(tf.TitleLista);
                                 wsLista.Cells["A1"].LoadFromDataTable(dtLookup, true);
                                 wsLista.Cells["A1:A" + titulosValores.Length].AutoFitColumns();
@@ -599,7 +586,6 @@ namespace AppShareImportListItem
         public void ImportarInformacion()
         {
             string pathfile = ((cboxUnidad.Text + rootFolder) + "\\Excel\\" + cbListOrigen.Text + ".xlsm");
-            string[] filas = new string[1];
             if (File.Exists(pathfile))
             { 
             ExcelPackage excel = new ExcelPackage(new FileInfo(pathfile));
@@ -670,7 +656,7 @@ namespace AppShareImportListItem
                 // Drops the trailing "µsite||" (6 characters) left after the last cell of the last
                 // row, so the split gives one entry per data row.
                 rowsString = rowsString.Remove(rowsString.Length - 6);
-                filas = rowsString.Split(new string[] { "site||" }, StringSplitOptions.None);
+                string[] filas = rowsString.Split(new string[] { "site||" }, StringSplitOptions.None);
                 InsertarDatos(nombreColumna, filas, typeField);
             }
             excel.Dispose();
@@ -695,11 +681,9 @@ namespace AppShareImportListItem
                         );
                 context.Load(dstList.Fields);
                 context.ExecuteQuery();
-                string[] valores = new string[1];
-                string[] type = new string[1];
                 List<string> modificacion = new List<string>();
                 string CaracterSeparado = "µ";
-                type = typeField.Split(new string[] { CaracterSeparado }, StringSplitOptions.None);
+                string[] type = typeField.Split(new string[] { CaracterSeparado }, StringSplitOptions.None);
                 foreach (var item in nombreColumna)
                 {
                     // These system fields are made writable for the import and set back to
@@ -736,7 +720,7 @@ namespace AppShareImportListItem
                         // Removes the row's trailing "µ", so splitting gives exactly one value per
                         // column, in the same order as nombreColumna and type.
                         string fila = valorItem[n].Remove(valorItem[n].Length - 1);
-                        valores = fila.Split(new string[] { CaracterSeparado }, StringSplitOptions.None);
+                        string[] valores = fila.Split(new string[] { CaracterSeparado }, StringSplitOptions.None);
                         int m = 0;
                         ListItem oNewItem = dstList.AddItem(itemCreateInfo);
                         foreach (var columna in nombreColumna)
@@ -785,7 +769,6 @@ namespace AppShareImportListItem
                         ReportarErrores("No se pudo importar la fila " + (n + 4) + ": " + ex.Message, "Error al importar lista a SharePoint");
                         lblErrorApp.Text = "No se pudo importar la fila " + (n + 4) + " a la lista";
                     }
-                    valores = null;
                 }
                 foreach (var columna in nombreColumna)
                 {
@@ -807,7 +790,6 @@ namespace AppShareImportListItem
                         context.ExecuteQuery();
                    
                 }
-                modificacion = null;
             }
             else
             {
@@ -815,8 +797,7 @@ namespace AppShareImportListItem
                 ReportarErrores("el archivo de excel no contiene datos", "El archivo no contiene datos");
                 lblErrorApp.Text = "El archivo no contiene datos";
             }
-            string baseUrlConection = string.Empty;
-            return baseUrlConection;
+            return string.Empty;
 
         }
         public string BuscarLookup(string keySearch, ExcelWorkbook lookupSheet, string nameSheet, string typeLookup)
@@ -888,9 +869,7 @@ namespace AppShareImportListItem
                 // Day, month and year are joined without padding, so different dates can share a
                 // file name, for example 1/11 and 11/1 of the same year.
                 string dat = DateTime.Now.Day.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString();
-                string mesesesFolders = string.Empty;
                 errorInforme = " Revisar el informe de errores en la siguiente ruta " + path + @"\log" + dat + ".txt";
-                string dir = path;
                 using (StreamWriter sw = new StreamWriter(path + @"\log" + dat + ".txt", true))
                 {
                     sw.Flush();
@@ -905,8 +884,6 @@ namespace AppShareImportListItem
             catch (Exception ex)
             {
                 string dat = DateTime.Now.Day.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString();
-                string mesesesFolders = string.Empty;
-                string dir = path;
                 rutaErrores = path;
                 // If the first write failed, this write to the same path can also throw, and
                 // nothing catches it here.
@@ -1210,7 +1187,6 @@ namespace AppShareImportListItem
                         Microsoft.SharePoint.Client.Web web = contextConect.Web;
                         contextConect.Load(web);
                         contextConect.ExecuteQuery();
-                        contextConect = ContextCon;
                 }
             }
         }
@@ -1237,7 +1213,7 @@ namespace AppShareImportListItem
         {
             if (!Directory.Exists(nombreCarpeta))
             {
-                DirectoryInfo di = Directory.CreateDirectory(nombreCarpeta);
+                Directory.CreateDirectory(nombreCarpeta);
             }
         }
         public void BloquearComponentesLogueo()
@@ -1404,8 +1380,7 @@ namespace AppShareImportListItem
         {
             string result = string.Empty;
             Regex pattern = new Regex(expFechaDMYLinea);
-            bool isMatch = false;
-            isMatch = pattern.IsMatch(fechaSiteItem);
+            bool isMatch = pattern.IsMatch(fechaSiteItem);
             if (isMatch)
             {
                 result = fechaSiteItem;
