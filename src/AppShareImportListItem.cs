@@ -371,7 +371,7 @@ namespace AppShareImportListItem
             // The selected drive root replaces the earlier default; this call does not check for
             // an empty value.
             rootPath = cboxUnidad.SelectedValue.ToString();
-            RutaContenedorExportacion = rootPath + rootFolder + @"\Excel";
+            RutaContenedorExportacion = rootPath + rootFolder + @"\" + RutaCarpeta_Excel;
             VerificarCarpetaExistente(RutaContenedorExportacion);
             string nombreLista = cbListOrigen.Text;
            
@@ -383,9 +383,6 @@ namespace AppShareImportListItem
                 {
                     if (pr.ProcessName == "EXCEL" && pr.MainWindowTitle == nombreLista + ".xlsm - Excel")
                     {
-                        // Rows 2 and 3 are hidden but still read back on import: row 2 holds the
-                        // internal field names and row 3 the field types, and user data starts at
-                        // row 4.
                         pr.Kill();
                     }
                 }
@@ -396,11 +393,12 @@ namespace AppShareImportListItem
                 }
                 using (ExcelPackage pck = new ExcelPackage(new FileInfo(pathString)))
                 {
-                    //// Add Summary Sheet                   
                     var ws = pck.Workbook.Worksheets.Add(nombreLista);
-                    // // Fila Header
+                    // Rows 2 and 3 are hidden but still read back on import: row 2 holds the
+                    // internal field names and row 3 the field types, and user data starts at
+                    // row 4.
                     int filaRow = 4;
-                    int filaHeader = 3;
+                    int filaTipos = 3;
                     pck.Workbook.CreateVBAProject();
 
                     ws.Cells["A1"].LoadFromDataTable(dt, true);
@@ -429,7 +427,7 @@ namespace AppShareImportListItem
                         ws.Cells[filaRow, i + 1].Style.HorizontalAlignment = ExcelHorizontalAlignment.Justify;
                         colNumeros = colNumeros + (i + 1) + ",";
                         }
-                        ws.Cells[filaHeader, i + 1].Value = type_ListItems[i];
+                        ws.Cells[filaTipos, i + 1].Value = type_ListItems[i];
                     }
                     if (colNumeros != string.Empty)
                     {
@@ -585,7 +583,7 @@ namespace AppShareImportListItem
         }
         public void ImportarInformacion()
         {
-            string pathfile = ((cboxUnidad.Text + rootFolder) + "\\Excel\\" + cbListOrigen.Text + ".xlsm");
+            string pathfile = cboxUnidad.Text + rootFolder + @"\" + RutaCarpeta_Excel + @"\" + cbListOrigen.Text + ".xlsm";
             if (File.Exists(pathfile))
             { 
             ExcelPackage excel = new ExcelPackage(new FileInfo(pathfile));
@@ -1309,7 +1307,7 @@ namespace AppShareImportListItem
                 valueList = item["ID"].ToString() + "µ" + valueList;
             }
             }
-            ///se quita el ultimo caracterSeparado
+            //se quita el ultimo caracterSeparado
             if (atributosList.Length > 0)
             {
                 atributosList = atributosList.Remove(atributosList.Length - 1, 1);
@@ -1344,7 +1342,8 @@ namespace AppShareImportListItem
         }
         public string GetUserListSite(Microsoft.SharePoint.Client.Web web, ClientContext clCtxt, string username)
         {
-            string usuario = string.Empty;
+            // When the title is not found, or the name is empty, this falls back to the
+            // first site admin. It throws if there is none.
             if (username != string.Empty)
             {
                 var siteUsers = web.SiteUsers.Where(user => user.Title == username);
@@ -1352,8 +1351,6 @@ namespace AppShareImportListItem
                 clCtxt.ExecuteQuery();
                 if (results.Count() > 0)
                 {
-                    // When the title is not found, or the name is empty, this falls back to the
-                    // first site admin. It throws if there is none.
                     return results.First().Id + ";#" + results.First().Title;
                 }
                 else
