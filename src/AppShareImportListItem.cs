@@ -620,8 +620,7 @@ namespace AppShareImportListItem
                    {
                        string columnType = dataInfo.Cells[3, x].Value != null ? dataInfo.Cells[3, x].Value.ToString() : string.Empty;
                        string columnName = dataInfo.Cells[2, x].Value != null ? dataInfo.Cells[2, x].Value.ToString() : string.Empty;
-                       string columnValues = string.Empty;
-                       columnValues = dataInfo.Cells[i, x].Value != null ? dataInfo.Cells[i, x].Value.ToString() : string.Empty;
+                       string columnValues = dataInfo.Cells[i, x].Value != null ? dataInfo.Cells[i, x].Value.ToString() : string.Empty;
                         // Excel stores a date typed in a cell as a number.
                         if (columnType == "DateTime" && dataInfo.Cells[i, x].Value is double)
                         {
@@ -798,34 +797,32 @@ namespace AppShareImportListItem
             return string.Empty;
 
         }
-        public string BuscarLookup(string keySearch, ExcelWorkbook lookupSheet, string nameSheet, string typeLookup)
+        public string BuscarLookup(string keySearch, ExcelWorkbook workbook, string nameSheet, string typeLookup)
         {
             string idItemLu = string.Empty;
             if (typeLookup == "Lookup")
             {
-                ExcelWorksheet ws = lookupSheet.Worksheets[nameSheet];
+                ExcelWorksheet ws = workbook.Worksheets[nameSheet];
 
                 // Row 1 is the header and row 2 the blank row inserted by
                 // convertStringToDataTable, so matching starts at row 3. When a title appears more
                 // than once, the last match wins.
                 for (int row = 3; row <= ws.Dimension.End.Row; row++)
                 {
-                    string columnValues = string.Empty;
-                    columnValues = ws.Cells[row, 1].Value != null ? ws.Cells[row, 1].Value.ToString() : string.Empty;
+                    string columnValues = ws.Cells[row, 1].Value != null ? ws.Cells[row, 1].Value.ToString() : string.Empty;
                     if (keySearch == columnValues)
                     {
-                        string rowsString = string.Empty;
-                        rowsString = ws.Cells[row, 2].Value != null ? ws.Cells[row, 2].Value.ToString() : string.Empty;
+                        string idItem = ws.Cells[row, 2].Value != null ? ws.Cells[row, 2].Value.ToString() : string.Empty;
                         // Produces the "id;#title" form for a lookup value, for example
                         // "7;#Madrid". It stays empty when no title matches.
-                        idItemLu = rowsString + ";#" + keySearch;
+                        idItemLu = idItem + ";#" + keySearch;
 
                     }
                 }
             }
             else
             {
-                ExcelWorksheet ws = lookupSheet.Worksheets[nameSheet];
+                ExcelWorksheet ws = workbook.Worksheets[nameSheet];
                 // Multi values are split on "; ", the separator the worksheet macro uses when it
                 // appends a new choice.
                 string[] rowValues = keySearch.Split(new string[] { "; " }, StringSplitOptions.None);
@@ -835,12 +832,10 @@ namespace AppShareImportListItem
                 {
                     for (int row = 3; row <= ws.Dimension.End.Row; row++)
                     {
-                        string columnValues = string.Empty;
-                        columnValues = ws.Cells[row, 1].Value != null ? ws.Cells[row, 1].Value.ToString() : string.Empty;
+                        string columnValues = ws.Cells[row, 1].Value != null ? ws.Cells[row, 1].Value.ToString() : string.Empty;
                         if (rowValues[i] == columnValues)
                         {
-                            string rowsString = string.Empty;
-                            rowsString = ws.Cells[row, 2].Value != null ? ws.Cells[row, 2].Value.ToString() : string.Empty;
+                            string idItem = ws.Cells[row, 2].Value != null ? ws.Cells[row, 2].Value.ToString() : string.Empty;
                             if (rownum > 0)
                             {
                                 prefijo = idItemLu + ";#";
@@ -851,7 +846,7 @@ namespace AppShareImportListItem
                             }
                             // Each match after the first is appended as ";#" plus "id;#title". For
                             // example, two matches give "3;#A;#5;#B".
-                            idItemLu = prefijo + rowsString + ";#" + rowValues[i];
+                            idItemLu = prefijo + idItem + ";#" + rowValues[i];
                             rownum++;
                         }
                     }
