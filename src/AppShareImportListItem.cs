@@ -520,7 +520,6 @@ namespace AppShareImportListItem
             int pos = column.IndexOf(",");
             string everyColumn = string.Empty;
             string orCond = "Or";
-            string consTodo = "";
             if (pos > 0)
             {
                 string[] columnOthers = column.Split(new string[] { "," }, StringSplitOptions.None);
@@ -542,7 +541,7 @@ namespace AppShareImportListItem
             }
                 // Application.Undo is used to read the previous value, so events are turned off
                 // first to stop the handler from running again. exitHandler turns them back on.
-                consTodo = "Option Explicit\n" +
+                string codigo = "Option Explicit\n" +
       "Private Sub Worksheet_Change(ByVal Target As Range)\n" +
       "Dim rngDV As Range\n" +
       "Dim oldVal As String\n" +
@@ -579,7 +578,7 @@ namespace AppShareImportListItem
       "exitHandler:\n" +
       "Application.EnableEvents = True\n" +
       "End Sub";
-            return consTodo;
+            return codigo;
         }
         public void ImportarInformacion()
         {
