@@ -904,26 +904,24 @@ namespace AppShareImportListItem
                 var credentials = new NetworkCredential(username, password, domain);
 
                 ClientContext clientContext = new ClientContext(url);
+                clientContext.AuthenticationMode = ClientAuthenticationMode.Default;
+                clientContext.Credentials = credentials;
+                clientContext.ExecutingWebRequest += new EventHandler<WebRequestEventArgs>(clientContext_ExecutingWebRequest);
+                try
                 {
-                    clientContext.AuthenticationMode = ClientAuthenticationMode.Default;
-                    clientContext.Credentials = credentials;
-                    clientContext.ExecutingWebRequest += new EventHandler<WebRequestEventArgs>(clientContext_ExecutingWebRequest);
-                    try
-                    {
-                        clientContext.ExecuteQuery();
-                        context = clientContext;
-                    }
+                    clientContext.ExecuteQuery();
+                    context = clientContext;
+                }
 
-                    catch (Exception ex)
-                    {
-                        lblRutaErrores.Text = rutaErrores;
-                        MostrarBotonError();
-                        DesbloquearBotonesLogueo();
-                        lblSiteSearchError.Text = "Error no se puedo conectar al sitio, Verifique la URL del sitio e intente nuevamente ";
-                        lblSiteSearchError.ForeColor = Color.Red;
-                        ReportarErrores(ex.Message + "Error al cargar información", "Error al cargar contento de Sharepoint");
-                        return context;
-                    }
+                catch (Exception ex)
+                {
+                    lblRutaErrores.Text = rutaErrores;
+                    MostrarBotonError();
+                    DesbloquearBotonesLogueo();
+                    lblSiteSearchError.Text = "Error no se puedo conectar al sitio, Verifique la URL del sitio e intente nuevamente ";
+                    lblSiteSearchError.ForeColor = Color.Red;
+                    ReportarErrores(ex.Message + "Error al cargar información", "Error al cargar contento de Sharepoint");
+                    return context;
                 }
                 return context;
             }
@@ -953,26 +951,24 @@ namespace AppShareImportListItem
                 var credentials = new NetworkCredential(username, password, domain);
 
                 ClientContext clientContext = new ClientContext(url);
+                clientContext.AuthenticationMode = ClientAuthenticationMode.Default;
+                clientContext.Credentials = credentials;
+                clientContext.ExecutingWebRequest += new EventHandler<WebRequestEventArgs>(clientContext_ExecutingWebRequest);
+                try
                 {
-                    clientContext.AuthenticationMode = ClientAuthenticationMode.Default;
-                    clientContext.Credentials = credentials;
-                    clientContext.ExecutingWebRequest += new EventHandler<WebRequestEventArgs>(clientContext_ExecutingWebRequest);
-                    try
-                    {
-                        clientContext.ExecuteQuery();
-                        context = clientContext;
-                    }
+                    clientContext.ExecuteQuery();
+                    context = clientContext;
+                }
 
-                    catch (Exception ex)
-                    {
-                        lblRutaErrores.Text = rutaErrores;
-                        MostrarBotonError();
-                        DesbloquearBotonesLogueo();
-                        lblSiteSearchError.Text = "Error no se puedo conectar al sitio, Verifique la URL del sitio e intente nuevamente ";
-                        lblSiteSearchError.ForeColor = Color.Red;
-                        ReportarErrores(ex.Message + "Error al cargar información", "Error al cargar contento de Sharepoint");
-                        return context;
-                    }
+                catch (Exception ex)
+                {
+                    lblRutaErrores.Text = rutaErrores;
+                    MostrarBotonError();
+                    DesbloquearBotonesLogueo();
+                    lblSiteSearchError.Text = "Error no se puedo conectar al sitio, Verifique la URL del sitio e intente nuevamente ";
+                    lblSiteSearchError.ForeColor = Color.Red;
+                    ReportarErrores(ex.Message + "Error al cargar información", "Error al cargar contento de Sharepoint");
+                    return context;
                 }
                 return context;
             }
