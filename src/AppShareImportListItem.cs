@@ -585,7 +585,8 @@ namespace AppShareImportListItem
             string pathfile = cboxUnidad.Text + rootFolder + @"\" + RutaCarpeta_Excel + @"\" + cbListOrigen.Text + ".xlsm";
             if (File.Exists(pathfile))
             { 
-            ExcelPackage excel = new ExcelPackage(new FileInfo(pathfile));
+            using (ExcelPackage excel = new ExcelPackage(new FileInfo(pathfile)))
+            {
             ExcelWorkbook excelWorkbook = excel.Workbook;
             ExcelWorksheet dataInfo = excelWorkbook.Worksheets.First();
 
@@ -655,7 +656,7 @@ namespace AppShareImportListItem
                 string[] filas = rowsString.Split(new string[] { "site||" }, StringSplitOptions.None);
                 InsertarDatos(nombreColumna, filas, typeField);
             }
-            excel.Dispose();
+            }
             }
             else
             {
